@@ -1,0 +1,66 @@
+using UnityEngine;
+using static EvklidFunctions;
+
+/// <summary>
+/// Draws both bisectors of two intersecting lines: this object draws the one from bisector [0], and
+/// the added script draws the one from [1].
+/// </summary>
+internal class BisectorMode : DrawMode
+{
+    public BisectorMode() : base(new GetObjectType[] { GetObjectType.linelike, GetObjectType.linelike }, GetObjectType.line, true, false) { }
+
+    public override void Draw(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
+    {
+        Circle circle = new(DrawerLobachevskiy.GetLineCenter(parameters[0][0], parameters[0][1]), parameters[0][0]);
+        Circle circle2 = new(DrawerLobachevskiy.GetLineCenter(parameters[1][0], parameters[1][1]), parameters[1][0]);
+        // Only the first intersection point is used. No intersection means the lines are parallel
+        // or ultraparallel.
+        var points = circle.Intersect(circle2);
+        if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
+        var p = points[0];
+        var t1 = circle.GetTangentLines(p)[0];
+        var t2 = circle2.GetTangentLines(p)[0];
+        // The bisector of the two tangents at p fixes the direction of the bisecting line at p. A
+        // second point on it is needed because lines are stored as point pairs.
+        var p2 = DrawerLobachevskiy.GetOtherPointOnLineWithTangent(t1.GetBisectors(t2)[0], p);
+        // Both points must be finite numbers before they are drawn or stored.
+        if (!DrawerEvklid.IsNormal(p2) || !DrawerEvklid.IsNormal(p)) throw new System.NotFiniteNumberException("Прямые не пересекаются");
+        DrawerLobachevskiy.DrawLine(p, p2, lineRenderer);
+        parameters[2][0] = p;
+        parameters[2][1] = p2;
+    }
+
+    public override void Init(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other, GameObject[] gameObjects)
+    {
+        // Slot 2 holds the two points of the result, which GetStandardPoints returns.
+        System.Array.Resize(ref parameters, 3);
+        System.Array.Resize(ref parameters[^1], 2);
+        // The second bisector is drawn as a separate object with its own renderer.
+        script.Add(new UpdateScriptSupport(GetNewLineRenderer(), DrawOtherLine, types, GetStandardPoints, GetObjectType.line, gameObjects, new InitFuncDelegat(InitOtherLine)));
+    }
+    public void InitOtherLine(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other, GameObject[] gameObjects)
+    {
+        System.Array.Resize(ref parameters, 3);
+        System.Array.Resize(ref parameters[^1], 2);
+    }
+    public void DrawOtherLine(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
+    {
+        Circle circle = new(DrawerLobachevskiy.GetLineCenter(parameters[0][0], parameters[0][1]), parameters[0][0]);
+        Circle circle2 = new(DrawerLobachevskiy.GetLineCenter(parameters[1][0], parameters[1][1]), parameters[1][0]);
+        var points = circle.Intersect(circle2);
+        if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
+        var p = points[0];
+        var t1 = circle.GetTangentLines(p)[0];
+        var t2 = circle2.GetTangentLines(p)[0];
+        var p2 = DrawerLobachevskiy.GetOtherPointOnLineWithTangent(t1.GetBisectors(t2)[1], p);
+        if (!DrawerEvklid.IsNormal(p2) || !DrawerEvklid.IsNormal(p)) throw new System.NotFiniteNumberException("Прямые не пересекаются");
+        DrawerLobachevskiy.DrawLine(p, p2, lineRenderer);
+        parameters[2][0] = p;
+        parameters[2][1] = p2;
+    }
+
+    protected override Vector[] GetStandardPoints(ref Vector[][] parameters, GetObjectType[] types)
+    {
+        return new[] { parameters[^1][0], parameters[^1][1] };
+    }
+}
