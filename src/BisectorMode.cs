@@ -1,5 +1,5 @@
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 /// <summary>
 /// Draws both bisectors of two intersecting lines: this object draws the one from bisector [0], and
@@ -15,7 +15,7 @@ internal class BisectorMode : DrawMode
         Circle circle2 = new(DrawerLobachevskiy.GetLineCenter(parameters[1][0], parameters[1][1]), parameters[1][0]);
         // Only the first intersection point is used. No intersection means the lines are parallel
         // or ultraparallel.
-        var points = circle.Intersect(circle2);
+        var points = Intersector.Intersect(circle, circle2);
         if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
         var p = points[0];
         var t1 = circle.GetTangentLines(p)[0];
@@ -47,7 +47,7 @@ internal class BisectorMode : DrawMode
     {
         Circle circle = new(DrawerLobachevskiy.GetLineCenter(parameters[0][0], parameters[0][1]), parameters[0][0]);
         Circle circle2 = new(DrawerLobachevskiy.GetLineCenter(parameters[1][0], parameters[1][1]), parameters[1][0]);
-        var points = circle.Intersect(circle2);
+        var points = Intersector.Intersect(circle, circle2);
         if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
         var p = points[0];
         var t1 = circle.GetTangentLines(p)[0];

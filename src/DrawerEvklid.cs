@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 using static System.Math;
 
 public static class DrawerEvklid

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 /// <summary>
 /// Half-plane model: points have y &gt; 0, and a line is either a vertical ray or a semicircle
@@ -138,7 +138,7 @@ public static class DrawerLobachevskiy
         // The radius r²/|t| gives the inverse of c in circle2; the intersection with positive y is
         // taken after the swap.
         Circle newCircle = new(center, circle2.r * circle2.r / t.Size(true));
-        var newPoints = Intersector.Intersect(t, newCircle);
+        var newPoints = Intersector.Intersect((Line)t, newCircle);
         if (newPoints[0].y < 0) (newPoints[1], newPoints[0]) = (newPoints[0], newPoints[1]);
         // When c lies on the line itself, the inverse coincides with c, so the perpendicular is
         // built from the tangent at c instead.

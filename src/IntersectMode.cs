@@ -183,17 +183,17 @@ public class IntersectMode : DrawMode
                     }
                     else
                     {
-                        Vector center1 = DrawerLobachevskiy.GetLineCenter(parameters[i][0], parameters[i][1]);
+                        Vector center4 = DrawerLobachevskiy.GetLineCenter(parameters[i][0], parameters[i][1]);
 
                         // The arc endpoints are ordered by x so the larger x comes first, matching
                         // the order used for lines.
                         if (parameters[i][0].x < parameters[i][1].x)
                         {
-                            EvklidObjects[i] = new EvklidFunctions.Arc(center1, parameters[i][1],parameters[i][0]);
+                            EvklidObjects[i] = new EvklidFunctions.Arc(center4, parameters[i][1],parameters[i][0]);
                         }
                         else
                         {
-                            EvklidObjects[i] = new EvklidFunctions.Arc(center1, parameters[i][0],parameters[i][1]);
+                            EvklidObjects[i] = new EvklidFunctions.Arc(center4, parameters[i][0],parameters[i][1]);
                         }
 
                         typeInText[i] = "arc";

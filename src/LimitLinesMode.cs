@@ -1,5 +1,5 @@
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 /// <summary>
 /// The perpendicular bisector of a segment is the perpendicular through its hyperbolic midpoint.

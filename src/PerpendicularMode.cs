@@ -1,5 +1,5 @@
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 /// <summary>
 /// Drops or raises a perpendicular from the point to the line. Its second defining point is stored

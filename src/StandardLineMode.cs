@@ -1,5 +1,5 @@
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 /// <summary>
 /// Draws the line through two chosen points. It is vertical when their x coordinates nearly match.

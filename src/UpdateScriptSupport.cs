@@ -8,7 +8,7 @@
  */
 using System;
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 public class UpdateScriptSupport
 {

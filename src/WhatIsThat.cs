@@ -2,7 +2,7 @@
  * Per-figure data other scripts read: its kind, key points and whether it may move.
  */
 using UnityEngine;
-using static EvklidFunctions;
+using EvklidFunctions;
 
 public class WhatIsThat : MonoBehaviour
 {
