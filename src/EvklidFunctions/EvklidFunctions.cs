@@ -241,9 +241,11 @@ namespace EvklidFunctions
             // Refreshes rad1 and rad2 from the current end points before comparing, so this test
             // writes to the arc.
             a.UpdateRadian();
-            // The point's angle comes from the same DrawerEvklid.GetRadian used for the ends, so
-            // all three are on one scale.
+            // The point's angle comes from the same DrawerEvklid.GetRadian used for the ends, and
+            // one below rad1 is taken a turn up, as rad2 is, so all three are on one scale.
             double rad = DrawerEvklid.GetRadian(a.Center, b);
+            if (rad < a.rad1)
+                rad += Math.PI * 2;
             // checkCircle = false is used by Intersector, whose points already lie on the arc's
             // circle.
             if (checkCircle)
