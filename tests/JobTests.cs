@@ -116,7 +116,9 @@ public class JobTests : SceneTest
     [Fact]
     public void SectionRayAndLineJoinTwoDifferentPoints()
     {
-        Run("button 3", "click 30 10", "click 30 10", "click 40 10", "button 4", "click 30 10", "click 40 5", "button 5", "click 40 10", "click 40 5");
+        Run("button 3", "click 30 10", "click 30 10");
+        Assert.Empty(Figures(GetObjectType.section));
+        Run("click 40 10", "button 4", "click 30 10", "click 40 5", "button 5", "click 40 10", "click 40 5");
         WhatIsThat section = Single(GetObjectType.section);
         Near(30, 10, section.standardPoints[0]);
         Near(40, 10, section.standardPoints[1]);

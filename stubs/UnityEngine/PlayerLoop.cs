@@ -8,8 +8,8 @@ namespace UnityEngine
 {
     public static class PlayerLoop
     {
-        public const float frameTime = 1f / 60f;
-        public static float time { get; private set; }
+        private const float frameTime = 1f / 60f;
+        internal static float time { get; private set; }
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> pendingDestroys = new List<Object>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
