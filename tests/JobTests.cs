@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using EvklidFunctions;
 using UnityEngine;
@@ -10,25 +9,6 @@ using Xunit;
 /// </summary>
 public class JobTests : SceneTest
 {
-    private static string Start(string input)
-    {
-        TextReader stdin = Console.In;
-        TextWriter stdout = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetIn(new StringReader(input));
-        Console.SetOut(output);
-        try
-        {
-            Program.Main();
-        }
-        finally
-        {
-            Console.SetIn(stdin);
-            Console.SetOut(stdout);
-        }
-        return output.ToString();
-    }
-
     private WhatIsThat Single(GetObjectType what) => Assert.Single(Figures(what));
 
     private static Vector Position(LineRenderer lineRenderer, int index) => new Vector(lineRenderer.GetPosition(index));
@@ -45,7 +25,7 @@ public class JobTests : SceneTest
     [Fact]
     public void StartLoadsTheSceneInMoveMode()
     {
-        string output = Start("show\n");
+        string output = Printed(Program.Main, "show\n");
         Assert.Contains("camera at 37.333, 21, size 21", output);
         Assert.Contains("mode MoveMode", output);
     }
@@ -313,7 +293,7 @@ public class JobTests : SceneTest
     [Fact]
     public void EscapeEndsTheProgram()
     {
-        string output = Start("key Escape 1\nshow\n");
+        string output = Printed(Program.Main, "key Escape 1\nshow\n");
         Assert.True(Application.quitRequested);
         Assert.DoesNotContain("camera at", output);
     }

@@ -21,18 +21,26 @@ public abstract class SceneTest
             host.Execute(command);
     }
 
-    protected string Output(params string[] commands)
+    protected string Output(params string[] commands) => Printed(() => Run(commands));
+
+    /// <summary>
+    /// What the action prints, with the given text as its standard input.
+    /// </summary>
+    protected static string Printed(Action action, string input = "")
     {
-        TextWriter console = Console.Out;
+        TextReader stdin = Console.In;
+        TextWriter stdout = Console.Out;
         StringWriter output = new StringWriter();
+        Console.SetIn(new StringReader(input));
         Console.SetOut(output);
         try
         {
-            Run(commands);
+            action();
         }
         finally
         {
-            Console.SetOut(console);
+            Console.SetIn(stdin);
+            Console.SetOut(stdout);
         }
         return output.ToString();
     }
