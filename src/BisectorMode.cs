@@ -11,15 +11,7 @@ internal class BisectorMode : DrawMode
 
     public override void Draw(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
     {
-        Circle circle = new(DrawerLobachevskiy.GetLineCenter(parameters[0][0], parameters[0][1]), parameters[0][0]);
-        Circle circle2 = new(DrawerLobachevskiy.GetLineCenter(parameters[1][0], parameters[1][1]), parameters[1][0]);
-        // Only the first intersection point is used. No intersection means the lines are parallel
-        // or ultraparallel.
-        var points = Intersector.Intersect(circle, circle2);
-        if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
-        var p = points[0];
-        var t1 = circle.GetTangentLines(p)[0];
-        var t2 = circle2.GetTangentLines(p)[0];
+        var (p, t1, t2) = Meet(parameters);
         // The bisector of the two tangents at p fixes the direction of the bisecting line at p. A
         // second point on it is needed because lines are stored as point pairs.
         var p2 = DrawerLobachevskiy.GetOtherPointOnLineWithTangent(t1.GetBisectors(t2)[0], p);
@@ -45,18 +37,35 @@ internal class BisectorMode : DrawMode
     }
     public void DrawOtherLine(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
     {
-        Circle circle = new(DrawerLobachevskiy.GetLineCenter(parameters[0][0], parameters[0][1]), parameters[0][0]);
-        Circle circle2 = new(DrawerLobachevskiy.GetLineCenter(parameters[1][0], parameters[1][1]), parameters[1][0]);
-        var points = Intersector.Intersect(circle, circle2);
-        if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
-        var p = points[0];
-        var t1 = circle.GetTangentLines(p)[0];
-        var t2 = circle2.GetTangentLines(p)[0];
+        var (p, t1, t2) = Meet(parameters);
         var p2 = DrawerLobachevskiy.GetOtherPointOnLineWithTangent(t1.GetBisectors(t2)[1], p);
         if (!DrawerEvklid.IsNormal(p2) || !DrawerEvklid.IsNormal(p)) throw new System.NotFiniteNumberException("Прямые не пересекаются");
         DrawerLobachevskiy.DrawLine(p, p2, lineRenderer);
         parameters[2][0] = p;
         parameters[2][1] = p2;
+    }
+
+    /// <summary>
+    /// The first meet of the two lines and their tangents there. A line with equal x is a vertical
+    /// Line and its own tangent; any other is its circle about GetLineCenter.
+    /// </summary>
+    private static (Vector, Line, Line) Meet(Vector[][] parameters)
+    {
+        EvklidObject[] lines = new EvklidObject[2];
+        for (int i = 0; i < 2; i++)
+            lines[i] = DrawerEvklid.IsSmall(parameters[i][0].x - parameters[i][1].x) ? new Line(parameters[i][0], parameters[i][1]) : new Circle(DrawerLobachevskiy.GetLineCenter(parameters[i][0], parameters[i][1]), parameters[i][0]);
+        // Only the first intersection point is used. No intersection means the lines are parallel
+        // or ultraparallel; two vertical lines are parallel.
+        var points = (lines[0], lines[1]) switch
+        {
+            (Circle circle, Circle circle2) => Intersector.Intersect(circle, circle2),
+            (Line line, Circle circle) => Intersector.Intersect(line, circle),
+            (Circle circle, Line line) => Intersector.Intersect(circle, line),
+            _ => new Vector[0]
+        };
+        if (points.Length == 0) throw new System.NotFiniteNumberException("Прямые не пересекаются");
+        Line Tangent(EvklidObject line) => line is Circle circle ? circle.GetTangentLines(points[0])[0] : (Line)line;
+        return (points[0], Tangent(lines[0]), Tangent(lines[1]));
     }
 
     protected override Vector[] GetStandardPoints(ref Vector[][] parameters, GetObjectType[] types)

@@ -144,12 +144,19 @@ public static class DrawerLobachevskiy
         // built from the tangent at c instead.
         if (DrawerEvklid.IsSmall(newPoints[0] - c))
         {
+            // At the top of the semicircle the tangent is horizontal and never meets the axis, so
+            // the perpendicular there is the vertical line through c.
+            if (DrawerEvklid.IsSmall(c.x - center.x))
+            {
+                DrawLine(new(c.x, c.y * 2), c, lineRenderer);
+                return new(c.x, c.y * 2);
+            }
             Vector next;
             try
             {
                 next = Intersector.Intersect(circle2.GetTangentLines(newPoints[0])[0], Line.Base)[0];
             }
-            catch { throw new NotFiniteNumberException("Перпендикуляр как всегда ломается"); }
+            catch { throw new NotFiniteNumberException(); }
             Circle circle = new(next, c);
             Vector NEXT = new(circle.x, circle.r);
             // If the circle's top point is c itself, another point on the same semicircle is used,

@@ -80,4 +80,30 @@ public class RuleTests : SceneTest
         Near(meets[0].standardPoints[0].x, meets[0].standardPoints[0].y, new Vector(meets[0].transform.localPosition));
         Assert.True(double.IsNaN(meets[1].standardPoints[0].x));
     }
+
+    [Fact]
+    public void PerpendicularBisectorOfALevelSectionIsVertical()
+    {
+        Run("button 3", "click 40 10", "click 60 10", "button 11", "click 50 14.1421");
+        WhatIsThat line = Figures(GetObjectType.line).Single();
+        Near(50, 14.142136, line.standardPoints[0]);
+        LineRenderer lineRenderer = line.GetComponent<LineRenderer>();
+        Assert.Equal(50, lineRenderer.GetPosition(0).x, 3);
+        Assert.Equal(50, lineRenderer.GetPosition(lineRenderer.positionCount - 1).x, 3);
+    }
+
+    [Fact]
+    public void AngleBisectorsOfAVerticalLineAndASemicircleMeetOnTheVerticalLine()
+    {
+        Run("button 5", "click 45 5", "click 45 30", "click 40 10", "click 60 10", "button 21", "click 45 20", "click 50 14.1421");
+        WhatIsThat[] bisectors = Figures(GetObjectType.line).Skip(2).ToArray();
+        Assert.Equal(2, bisectors.Length);
+        Assert.All(bisectors, bisector => Near(45, 13.228757, bisector.standardPoints[0]));
+        (double centre1, double radius1) = Semicircle(bisectors[0].standardPoints[0], bisectors[0].standardPoints[1]);
+        (double centre2, double radius2) = Semicircle(bisectors[1].standardPoints[0], bisectors[1].standardPoints[1]);
+        Assert.Equal(64.142136, centre1, 3);
+        Assert.Equal(23.268463, radius1, 3);
+        Assert.Equal(35.857864, centre2, 3);
+        Assert.Equal(16.080381, radius2, 3);
+    }
 }
