@@ -46,14 +46,14 @@ internal class BisectorMode : DrawMode
     }
 
     /// <summary>
-    /// The first meet of the two lines and their tangents there. A line with equal x is a vertical
-    /// Line and its own tangent; any other is its circle about GetLineCenter.
+    /// The first meet of the two lines and their tangents there. A circle-like line is its circle
+    /// about GetLineCenter; a vertical one is a Line and its own tangent.
     /// </summary>
     private static (Vector, Line, Line) Meet(Vector[][] parameters)
     {
         EvklidObject[] lines = new EvklidObject[2];
         for (int i = 0; i < 2; i++)
-            lines[i] = DrawerEvklid.IsSmall(parameters[i][0].x - parameters[i][1].x) ? new Line(parameters[i][0], parameters[i][1]) : new Circle(DrawerLobachevskiy.GetLineCenter(parameters[i][0], parameters[i][1]), parameters[i][0]);
+            lines[i] = DrawerLobachevskiy.IsLineCircleLike(parameters[i][0], parameters[i][1]) ? new Circle(DrawerLobachevskiy.GetLineCenter(parameters[i][0], parameters[i][1]), parameters[i][0]) : new Line(parameters[i][0], parameters[i][1]);
         // Only the first intersection point is used. No intersection means the lines are parallel
         // or ultraparallel; two vertical lines are parallel.
         var points = (lines[0], lines[1]) switch
