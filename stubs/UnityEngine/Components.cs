@@ -132,8 +132,18 @@ namespace UnityEngine
         /// The scene's base width; widthMultiplier scales it.
         /// </summary>
         public float width = 1;
-        public float widthMultiplier = 1;
+        private float widthMultiplierValue = 1;
         public Gradient colorGradient;
+
+        public float widthMultiplier
+        {
+            get => widthMultiplierValue;
+            set
+            {
+                CheckAlive();
+                widthMultiplierValue = value;
+            }
+        }
 
         public int positionCount
         {

@@ -31,6 +31,15 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         /// <summary>
+        /// As in Unity, a destroyed object can no longer be used.
+        /// </summary>
+        internal void CheckAlive()
+        {
+            if (destroyed)
+                throw new MissingReferenceException(GetType().Name + " " + name + " has been destroyed but is still used.");
+        }
+
+        /// <summary>
         /// The object goes at the end of the current frame, with its children.
         /// </summary>
         public static void Destroy(Object obj)
@@ -79,6 +88,7 @@ namespace UnityEngine
         /// </summary>
         public void SetActive(bool value)
         {
+            CheckAlive();
             activeSelfValue = value;
             AwakeAll();
         }
@@ -169,10 +179,20 @@ namespace UnityEngine
         {
             destroyed = true;
             foreach (Component component in components)
+            {
+                // As in Unity, a behaviour that was awoken hears OnDestroy.
+                if (component is MonoBehaviour behaviour && behaviour.awoken)
+                    PlayerLoop.Send(behaviour, "OnDestroy");
                 component.destroyed = true;
+            }
             foreach (Transform child in transform.children)
                 child.gameObject.MarkDestroyed();
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object
@@ -180,7 +200,14 @@ namespace UnityEngine
         public GameObject gameObject;
         internal bool awoken, started;
 
-        public Transform transform => gameObject.transform;
+        public Transform transform
+        {
+            get
+            {
+                CheckAlive();
+                return gameObject.transform;
+            }
+        }
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
@@ -242,7 +269,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls the behaviour's own Awake, Start, Update or LateUpdate, whatever its access.
+        /// Calls the behaviour's own Awake, Start, Update, LateUpdate or OnDestroy, whatever its access.
         /// </summary>
         internal void Send(string message)
         {

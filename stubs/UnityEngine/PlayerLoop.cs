@@ -106,7 +106,7 @@ namespace UnityEngine
             return all;
         }
 
-        private static void Send(MonoBehaviour behaviour, string message) => Run(() => { behaviour.Send(message); return true; });
+        internal static void Send(MonoBehaviour behaviour, string message) => Run(() => { behaviour.Send(message); return true; });
 
         /// <summary>
         /// As in Unity, an exception in one script is logged and the frame goes on.
