@@ -12,6 +12,11 @@ public class LineRendererSizeChanger : MonoBehaviour
         lineRenderer = gameObject.GetComponent<LineRenderer>();
     }
 
+    private void OnDestroy()
+    {
+        cameraMover.OnCameraSizeChange -= UpdateWidth;
+    }
+
     /// <summary>
     /// Keeps line thickness constant on screen. At orthographicSize 21 the width multiplier is 1.
     /// </summary>

@@ -9,6 +9,11 @@ public class PointSizeChange : MonoBehaviour
         cameraMover.OnCameraSizeChange += UpdatePointSize;
     }
 
+    private void OnDestroy()
+    {
+        cameraMover.OnCameraSizeChange -= UpdatePointSize;
+    }
+
     /// <summary>
     /// Keeps point markers a constant size on screen. At orthographicSize 21 the scale is 1.
     /// </summary>

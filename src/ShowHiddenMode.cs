@@ -12,7 +12,7 @@ public class ShowHiddenMode : BaseParallelMode
     
     /// <summary>
     /// Shows every stored hidden object when on and hides them again when off; null slots from
-    /// unhidden objects are skipped.
+    /// unhidden objects and destroyed objects, which Unity compares equal to null, are skipped.
     /// </summary>
     public override bool ChangeActive()
     {
@@ -21,14 +21,16 @@ public class ShowHiddenMode : BaseParallelMode
         {
             foreach (var item in script.hiddenObjects)
             {
-                item?.SetActive(true);
+                if (item != null)
+                    item.SetActive(true);
             }
         }
         else
         {
             foreach (var item in script.hiddenObjects)
             {
-                item?.SetActive(false);
+                if (item != null)
+                    item.SetActive(false);
             }
         }
 

@@ -48,6 +48,8 @@ public class JobTests : SceneTest
     [Fact]
     public void CameraPansAndZoomsAboveTheAxisAndRescalesWhatIsDrawn()
     {
+        // A section and its first point deleted beforehand leave nothing behind that the zoom calls.
+        Run("button 3", "click 50 10", "click 60 10", "button 2", "click 50 10", "wait 1");
         Run("button 3", "click 30 10", "click 40 10", "key W 10", "key D 10");
         Camera camera = Camera.main;
         Assert.Equal(31.5, camera.transform.position.y, 2);
@@ -268,6 +270,10 @@ public class JobTests : SceneTest
         Assert.Same(host.updater.parallel_but_sprite[0], host.updater.parallel_buttons[0].sprite);
         Run("button -1", "click 32 10.7703", "button -1");
         Assert.True(section.activeSelf);
+        // A hidden figure deleted with its parent is passed over; the ones after it still show.
+        Run("button 1", "click 50 20", "button 22", "click 32 10.7703", "click 50 20", "button 2", "click 30 10", "wait 1", "button -1");
+        Assert.True(Figures(GetObjectType.point).Single(point => point.transform.localPosition.y == 20).gameObject.activeSelf);
+        Assert.Same(host.updater.parallel_but_sprite_act[0], host.updater.parallel_buttons[0].sprite);
     }
 
     [Fact]
