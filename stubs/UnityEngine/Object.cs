@@ -177,14 +177,15 @@ namespace UnityEngine
 
         internal void MarkDestroyed()
         {
-            destroyed = true;
             foreach (Component component in components)
             {
-                // As in Unity, a behaviour that was awoken hears OnDestroy.
+                // As in Unity, a behaviour that was awoken hears OnDestroy while its object can
+                // still be used.
                 if (component is MonoBehaviour behaviour && behaviour.awoken)
                     PlayerLoop.Send(behaviour, "OnDestroy");
                 component.destroyed = true;
             }
+            destroyed = true;
             foreach (Transform child in transform.children)
                 child.gameObject.MarkDestroyed();
         }
