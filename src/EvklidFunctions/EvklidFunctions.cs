@@ -174,7 +174,7 @@ namespace EvklidFunctions
             // Each meet X of the two circles sees the point and the centre at a right angle, so
             // the line from X to the point touches the circle; the meets arrive higher y first, as
             // the solver returns them.
-            Vector[] startFinish = Intersector.Intersect((Circle)this, new Circle(middle, Center));
+            Vector[] startFinish = Intersector.Intersect(this, new Circle(middle, Center));
             Line[] result = new Line[startFinish.Length];
             for (int i = 0; i < startFinish.Length; i++)
             {
@@ -297,17 +297,17 @@ namespace EvklidFunctions
         /// <returns>Пересечение прямых -- точка или пустое множество (если точки нет)</returns>
         public static Vector[] Intersect(Line a, Line b)
         {
-            // Cramer's rule for a1*x + b1*y = −c1 and a2*x + b2*y = −c2: y holds the x numerator
-            // and x holds the y numerator, both divided by d; for x − y = 0 and x + y − 2 = 0 this
-            // gives 2/2 and 2/2, the point (1, 1).
-            double y = a.b * b.c - b.b * a.c;
-            double x = a.c * b.a - a.a * b.c;
+            // Cramer's rule for a1*x + b1*y = −c1 and a2*x + b2*y = −c2: x and y are the
+            // numerators, both divided by d; for x − y = 0 and x + y − 2 = 0 this gives 2/2 and
+            // 2/2, the point (1, 1).
+            double x = a.b * b.c - b.b * a.c;
+            double y = a.c * b.a - a.a * b.c;
             double d = a.a * b.b - a.b * b.a;
             // Parallel lines make d zero, so the division gives infinite or NaN coordinates; the
             // point is returned only if DrawerEvklid.IsNormal accepts it, otherwise the array is
             // empty.
-            if (DrawerEvklid.IsNormal(new Vector(y / d, x / d), false))
-                return new Vector[] { new Vector(y / d, x / d) };
+            if (DrawerEvklid.IsNormal(new Vector(x / d, y / d), false))
+                return new Vector[] { new Vector(x / d, y / d) };
             return new Vector[] { };
         }
         /// <summary>
@@ -613,46 +613,45 @@ namespace EvklidFunctions
         /// <returns>Пересечение прямой и окружности в исходных координатах.</returns>
         private static List<Vector> SupportIntersectWithCircleOnZeros(Circle c, Line l)
         {
-            // With a = 0 the line is b*Y + c = 0, so the value named x is the local Y = −c/b and
-            // the X values are ±√(r² − Y²); r = 5 and Y = 3 give (−4, 3) and (4, 3) before the
-            // shift.
+            // With a = 0 the line is b*Y + c = 0, so the local Y = −c/b and the X values are
+            // ±√(r² − Y²); r = 5 and Y = 3 give (−4, 3) and (4, 3) before the shift.
             if(l.a == 0)
             {
-                double x = -l.c / l.b;
-                double ny = c.r * c.r - x * x;
-                if(ny < 0)
+                double y = -l.c / l.b;
+                double xSquared = c.r * c.r - y * y;
+                if(xSquared < 0)
                 {
                     return new List<Vector>();
                 }
                 // An exact zero gives one tangency point; otherwise the smaller X comes first.
-                if(ny == 0)
+                if(xSquared == 0)
                 {
-                    return new List<Vector> { new Vector(0, x) + c.Center };
+                    return new List<Vector> { new Vector(0, y) + c.Center };
                 }
-                return new List<Vector> { new Vector(-Math.Sqrt(ny), x) + c.Center, new Vector(Math.Sqrt(ny), x) + c.Center };
+                return new List<Vector> { new Vector(-Math.Sqrt(xSquared), y) + c.Center, new Vector(Math.Sqrt(xSquared), y) + c.Center };
             }
             // General case: with D = a² + b², the foot of the perpendicular from the origin is
-            // (−a*c, −b*c)/D, and the two meets lie √bad/D times (b, −a) on either side of it,
-            // where bad = D*r² − c².
-            double baddenominator = l.a * l.a + l.b * l.b;
-            double bad = baddenominator * c.r * c.r - l.c * l.c;
+            // (−a*c, −b*c)/D, and the two meets lie √discriminant/D times (b, −a) on either side
+            // of it, where discriminant = D*r² − c².
+            double denominator = l.a * l.a + l.b * l.b;
+            double discriminant = denominator * c.r * c.r - l.c * l.c;
             // Values within 1E-4 of zero are set to zero, so a nearly tangent line yields one
             // point instead of two close ones or none.
-            if (Math.Abs(bad) < 1E-4f)
+            if (Math.Abs(discriminant) < 1E-4f)
             {
-                bad = 0;
+                discriminant = 0;
             }
-            // A negative bad means the line misses the circle; D = 0 means a and b are both zero,
-            // which describes no line.
-            if (bad < 0 || baddenominator == 0) { return new List<Vector> { }; }
+            // A negative discriminant means the line misses the circle; D = 0 means a and b are
+            // both zero, which describes no line.
+            if (discriminant < 0 || denominator == 0) { return new List<Vector> { }; }
             List<Vector> points = new List<Vector>();
-            double x1 = (-l.a * l.c + l.b * Math.Sqrt(bad)) / baddenominator;
-            double y1 = (-l.b * l.c - l.a * Math.Sqrt(bad)) / baddenominator;
+            double x1 = (-l.a * l.c + l.b * Math.Sqrt(discriminant)) / denominator;
+            double y1 = (-l.b * l.c - l.a * Math.Sqrt(discriminant)) / denominator;
             points.Add(new Vector(x1, y1));
             // Single tangency point: shift it back to world coordinates and return it alone.
-            if (bad == 0) { points[0] += new Vector(c.x, c.y); return points; }
-            double x2 = (-l.a * l.c - l.b * Math.Sqrt(bad)) / baddenominator;
-            double y2 = (-l.b * l.c + l.a * Math.Sqrt(bad)) / baddenominator;
+            if (discriminant == 0) { points[0] += new Vector(c.x, c.y); return points; }
+            double x2 = (-l.a * l.c - l.b * Math.Sqrt(discriminant)) / denominator;
+            double y2 = (-l.b * l.c + l.a * Math.Sqrt(discriminant)) / denominator;
             points.Add(new Vector(x2, y2));
             // Shift both points back from circle-centred coordinates.
             for(int i = 0; i < points.Count; i++)
@@ -660,17 +659,15 @@ namespace EvklidFunctions
                 points[i] += new Vector(c.x, c.y);
             }
             // Puts the higher y first, and for equal y the smaller x first; for r = 5 and the line
-            // x = 3, D = 1 and bad = 16 give (3, −4) and (3, 4), returned as (3, 4) then (3, −4).
+            // x = 3, D = 1 and discriminant = 16 give (3, −4) and (3, 4), returned as (3, 4) then
+            // (3, −4).
             if (points[0].y < points[1].y)
             {
-                // Swap idiom: the right side reads the old points[1], then stores the old
-                // points[0] into points[1] and multiplies that by zero, so points[0] receives the
-                // old points[1].
-                points[0] = points[1] + (points[1] = points[0]) * 0;
+                (points[0], points[1]) = (points[1], points[0]);
             }
             else if (points[0].y == points[1].y && points[0].x > points[1].x)
             {
-                points[0] = points[1] + (points[1] = points[0]) * 0;
+                (points[0], points[1]) = (points[1], points[0]);
             }
             return points;
         }
@@ -773,8 +770,8 @@ namespace EvklidFunctions
         {
             // The foot of the perpendicular is the midpoint of the point and its mirror image, so
             // the mirror is 2*foot − point.
-            Vector pointOntLine = Intersector.Intersect(GetPerpendicular(point), this)[0];
-            return new Vector(pointOntLine.x * 2 - point.x, pointOntLine.y * 2 - point.y);
+            Vector pointOnLine = Intersector.Intersect(GetPerpendicular(point), this)[0];
+            return new Vector(pointOnLine.x * 2 - point.x, pointOnLine.y * 2 - point.y);
         }
         /// <summary>
         /// Метод получения биссекторов между двумя прямыми.
@@ -914,7 +911,7 @@ namespace EvklidFunctions
             Vector direct = finish - start;
             double result = direct.x * direct.x + direct.y * direct.y;
             if(doSqrt)
-                return (double)Math.Sqrt(result);
+                return Math.Sqrt(result);
             return result;
         }
     }
