@@ -107,10 +107,9 @@ public static class DrawerLobachevskiy
         // b == 0 means a vertical tangent; the line through the point is then vertical, and any
         // point above it lies on that line.
         if (tangent.b == 0) return new(point.x, point.y * 2);
-        Vector _center = Intersector.Intersect(Line.Base, tangent.GetPerpendicular(point))[0];
-        Circle c = new(_center, point);
-        double Radius = c.r;
-        return GetNewPointOnLine(_center + new Vector(Radius, 0), point);
+        Vector center = Intersector.Intersect(Line.Base, tangent.GetPerpendicular(point))[0];
+        Circle c = new(center, point);
+        return GetNewPointOnLine(center + new Vector(c.r, 0), point);
     }
     public static bool IsLineCircleLike(Vector a, Vector b) => !IsSmall(a.x - b.x);
 

@@ -24,8 +24,7 @@ public class IntersectMode : DrawMode
         var (objects, typeInText) = ToEvklidObjects(parameters, types);
         var intersections = Intersect(objects, typeInText);
 
-        List<Vector> right = new List<Vector>();
-        Vector[] accRight;
+        List<Vector> usable = new List<Vector>();
         
         foreach (var point in intersections)
         {
@@ -33,22 +32,19 @@ public class IntersectMode : DrawMode
             // can be picked.
             if (DrawerEvklid.IsNormal(point))
             {
-                right.Add(point);
+                usable.Add(point);
             }
         }
 
-        accRight = right.ToArray();
-
-
         // With nothing left, the exception aborts this redraw and leaves the point where it was.
-        if (accRight.Length == 0)
+        if (usable.Count == 0)
         {
             throw new System.NotFiniteNumberException("no intersection");
         }
 
-        parameters[2][0] = accRight[0];
+        parameters[2][0] = usable[0];
 
-        gameObject.transform.localPosition = accRight[0].ToVector3();
+        gameObject.transform.localPosition = usable[0].ToVector3();
     }
 
     /// <summary>
@@ -87,29 +83,26 @@ public class IntersectMode : DrawMode
         var (objects, typeInText) = ToEvklidObjects(parameters, types);
         var intersections = Intersect(objects, typeInText);
         
-        List<Vector> right = new List<Vector>();
-        Vector[] accRight;
+        List<Vector> usable = new List<Vector>();
         
         foreach (var point in intersections)
         {
             if (DrawerEvklid.IsNormal(point))
             {
-                right.Add(point);
+                usable.Add(point);
             }
         }
 
-        accRight = right.ToArray();
-
-        if (accRight.Length < 2)
+        if (usable.Count < 2)
         {
             throw new System.NotFiniteNumberException("no intersection");
         }
 
         // Index 1 relies on Intersector returning points in a stable order, so the two points do
         // not swap between frames.
-        parameters[2][0] = accRight[1];
+        parameters[2][0] = usable[1];
 
-        gameObject.transform.localPosition = accRight[1].ToVector3();
+        gameObject.transform.localPosition = usable[1].ToVector3();
     }
     
     /// <summary>

@@ -41,7 +41,6 @@ public class LineSymmetryMode : DrawMode
     
     protected override Vector[] GetStandardPoints(ref Vector[][] parameters, GetObjectType[] types)
     {
-        Vector[] returning = new Vector[1]{parameters[parameters.Length - 1][0]};
-        return returning;
+        return new Vector[1]{parameters[parameters.Length - 1][0]};
     }
 }

@@ -71,7 +71,6 @@ public class MiddleMode : DrawMode
     
     protected override EvklidFunctions.Vector[] GetStandardPoints(ref EvklidFunctions.Vector[][] parameters, GetObjectType[] types)
     {
-        EvklidFunctions.Vector[] returning = new EvklidFunctions.Vector[1]{parameters[parameters.Length - 1][0]};
-        return returning;
+        return new EvklidFunctions.Vector[1]{parameters[parameters.Length - 1][0]};
     }
 }
