@@ -31,9 +31,9 @@ public class CameraMover : MonoBehaviour
     /// </summary>
     public Vector3 GetDeltaVector()
     {
-        float a = cameraobj.orthographicSize;
-        float deltaX = a * Screen.width / Screen.height;
-        return new Vector3(deltaX, a, 0);
+        float size = cameraobj.orthographicSize;
+        float deltaX = size * Screen.width / Screen.height;
+        return new Vector3(deltaX, size, 0);
     }
 
     private void Start()
@@ -47,30 +47,30 @@ public class CameraMover : MonoBehaviour
     {
         // Pan speed scales with zoom, so one frame moves 5% of the half-height whatever the zoom
         // level.
-        float tmp = alpha * cameraobj.orthographicSize;
+        float step = alpha * cameraobj.orthographicSize;
         if (Input.GetKey(KeyCode.W))
         {
             // Clamps the view so its top edge stays below maxY.
-            camTransform.position = new Vector3(camTransform.position.x, Mathf.Min(camTransform.position.y + tmp, (maxY - GetDeltaVector().y) - eps), camTransform.position.z);
+            camTransform.position = new Vector3(camTransform.position.x, Mathf.Min(camTransform.position.y + step, (maxY - GetDeltaVector().y) - eps), camTransform.position.z);
             OnAnyCameraChange?.Invoke();
         }
 
         if (Input.GetKey(KeyCode.A))
         {
-            camTransform.position += tmp * Vector3.left;
+            camTransform.position += step * Vector3.left;
             OnAnyCameraChange?.Invoke();
         }
 
         if (Input.GetKey(KeyCode.D))
         {
-            camTransform.position += tmp * Vector3.right;
+            camTransform.position += step * Vector3.right;
             OnAnyCameraChange?.Invoke();
         }
 
         if (Input.GetKey(KeyCode.S))
         {
             // Clamps the view so its bottom edge stays above y = 0.
-            camTransform.position = new Vector3(camTransform.position.x, Mathf.Max(camTransform.position.y - tmp, GetDeltaVector().y + eps), camTransform.position.z);
+            camTransform.position = new Vector3(camTransform.position.x, Mathf.Max(camTransform.position.y - step, GetDeltaVector().y + eps), camTransform.position.z);
             OnAnyCameraChange?.Invoke();
         }
 

@@ -16,11 +16,11 @@ public static class CoordsTransformator
         double CameraWidth = CameraHeight * width / height;
         float newx = (float)(MouseCoords.x / width * CameraWidth);
         float newy = (float)(MouseCoords.y / height * CameraHeight);
-        Vector3 a = new(newx, newy, 0);
-        Vector3 b = new((float)CameraWidth / 2, (float)CameraHeight / 2, CameraPosition.z);
-        Vector3 c = CameraPosition + a - b;
+        Vector3 offset = new(newx, newy, 0);
+        Vector3 halfView = new((float)CameraWidth / 2, (float)CameraHeight / 2, CameraPosition.z);
+        Vector3 world = CameraPosition + offset - halfView;
         // Y is clamped to at least 0.01, so a picked location always lies strictly inside the
         // upper half-plane.
-        return new Vector3(c.x, Mathf.Max(c.y, 0.01f), 0);
+        return new Vector3(world.x, Mathf.Max(world.y, 0.01f), 0);
     }
 }

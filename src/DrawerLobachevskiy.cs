@@ -127,9 +127,9 @@ public static class DrawerLobachevskiy
             Circle circle = new(Intersector.Intersect(new Line(a, b), Line.Base)[0], c);
             double xl = circle.x - circle.r;
             double xl1 = (xl - circle.x) / 2;
-            Vector NEXT = new((circle.x + xl) / 2, Math.Sqrt(circle.r * circle.r - xl1 * xl1));
-            DrawLine(NEXT, c, lineRenderer);
-            return NEXT;
+            Vector otherPoint = new((circle.x + xl) / 2, Math.Sqrt(circle.r * circle.r - xl1 * xl1));
+            DrawLine(otherPoint, c, lineRenderer);
+            return otherPoint;
         }
         var center = GetLineCenter(a, b);
         Circle circle2 = new(center, a);
@@ -157,17 +157,17 @@ public static class DrawerLobachevskiy
             }
             catch { throw new NotFiniteNumberException(); }
             Circle circle = new(next, c);
-            Vector NEXT = new(circle.x, circle.r);
+            Vector otherPoint = new(circle.x, circle.r);
             // If the circle's top point is c itself, another point on the same semicircle is used,
             // because DrawLine needs two distinct points.
-            if (DrawerEvklid.IsSmall(NEXT - c))
+            if (DrawerEvklid.IsSmall(otherPoint - c))
             {
                 double xl = circle.x - circle.r;
                 double xl1 = (xl - circle.x) / 2;
-                NEXT = new((circle.x + xl) / 2, Math.Sqrt(circle.r * circle.r - xl1 * xl1));
+                otherPoint = new((circle.x + xl) / 2, Math.Sqrt(circle.r * circle.r - xl1 * xl1));
             }
-            DrawLine(NEXT, c, lineRenderer);
-            return NEXT;
+            DrawLine(otherPoint, c, lineRenderer);
+            return otherPoint;
         }
         DrawLine(newPoints[0], c, lineRenderer);
         return newPoints[0];

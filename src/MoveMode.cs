@@ -40,17 +40,17 @@ public class MoveMode : BaseNormalMode
         
         if (SelectedPoint == null)
         {
-            GameObject buf = pointGetter.Get(mousePosition, false, CanMove.yes);
+            GameObject point = pointGetter.Get(mousePosition, false, CanMove.yes);
             
-            if (buf == null)
+            if (point == null)
             {
                 return;
             }
             
-            buf.GetComponent<Select>().Do();
-            SelectedPointInfo = buf.GetComponent<WhatIsThat>();
+            point.GetComponent<Select>().Do();
+            SelectedPointInfo = point.GetComponent<WhatIsThat>();
             
-            SelectedPoint = buf;
+            SelectedPoint = point;
         }
         
         SelectedPoint.transform.localPosition = CoordsTransformator.Transform(mousePosition);

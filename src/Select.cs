@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Select : MonoBehaviour
 {
-    private readonly Gradient basik = new Gradient();
+    private readonly Gradient basic = new Gradient();
     private readonly Gradient highlighted = new Gradient();
 
     public SpriteRenderer myrenderer;
@@ -32,18 +32,18 @@ public class Select : MonoBehaviour
         }
 
         // solid color
-        GradientColorKey[] accBasik = new GradientColorKey[2];
-        GradientColorKey[] accHighLt = new GradientColorKey[2];
+        GradientColorKey[] basicKeys = new GradientColorKey[2];
+        GradientColorKey[] highlightedKeys = new GradientColorKey[2];
         
-        accBasik[0] = new GradientColorKey(Color.gray, 0.0f);
-        accBasik[1] = new GradientColorKey(Color.gray, 1.0f);
+        basicKeys[0] = new GradientColorKey(Color.gray, 0.0f);
+        basicKeys[1] = new GradientColorKey(Color.gray, 1.0f);
         
-        accHighLt[0] = new GradientColorKey(Color.blue, 0.0f);
-        accHighLt[1] = new GradientColorKey(Color.blue, 1.0f);
+        highlightedKeys[0] = new GradientColorKey(Color.blue, 0.0f);
+        highlightedKeys[1] = new GradientColorKey(Color.blue, 1.0f);
 
 
-        basik.colorKeys = accBasik;
-        highlighted.colorKeys = accHighLt;
+        basic.colorKeys = basicKeys;
+        highlighted.colorKeys = highlightedKeys;
     }
     
     /// <summary>
@@ -82,7 +82,7 @@ public class Select : MonoBehaviour
         }
         else
         {
-            lineRenderer.colorGradient = basik;
+            lineRenderer.colorGradient = basic;
         }
     }
 }

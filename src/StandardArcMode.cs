@@ -9,7 +9,7 @@ class StandardArcMode : DrawMode
     /// <summary>
     /// Uses the DrawMode defaults for inOrder and canTwice.
     /// </summary>
-    public StandardArcMode(GetObjectType[] x, GetObjectType name) : base(x, name)
+    public StandardArcMode(GetObjectType[] getObjectTypes, GetObjectType name) : base(getObjectTypes, name)
     {
 
     }
