@@ -177,14 +177,13 @@ namespace UnityEngine
 
         internal void MarkDestroyed()
         {
+            // As in Unity, a behaviour that was awoken hears OnDestroy while its object and the
+            // object's other components can still be used.
             foreach (Component component in components)
-            {
-                // As in Unity, a behaviour that was awoken hears OnDestroy while its object can
-                // still be used.
                 if (component is MonoBehaviour behaviour && behaviour.awoken)
                     PlayerLoop.Send(behaviour, "OnDestroy");
+            foreach (Component component in components)
                 component.destroyed = true;
-            }
             destroyed = true;
             foreach (Transform child in transform.children)
                 child.gameObject.MarkDestroyed();
